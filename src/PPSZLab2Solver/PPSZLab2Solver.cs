@@ -19,6 +19,8 @@ namespace PPSZLab2Solver
             var inputPath = args[0];
             var directory = Path.GetDirectoryName(inputPath);
             var outputName = Path.GetFileName(inputPath).Replace("in_", "out_");
+            if (outputName == Path.GetFileName(inputPath))
+                outputName = "out_" + outputName;
             var outputPath = Path.Combine(directory ?? string.Empty, outputName);
 
             var solver = new Solver(inputPath);

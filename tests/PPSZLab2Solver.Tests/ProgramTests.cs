@@ -48,6 +48,18 @@ namespace PPSZLab2Solver.Tests
         }
 
         [Fact]
+        public void KeepsInputNamedWithoutPrefix()
+        {
+            var directory = Directory.CreateTempSubdirectory().FullName;
+            var inputPath = Path.Combine(directory, "test.txt");
+            File.WriteAllText(inputPath, "1\n1\n2 0\n");
+            Run(inputPath);
+
+            Assert.Equal("1\n1\n2 0\n", File.ReadAllText(inputPath));
+            Assert.Equal(new[] { "2.00", "1" }, File.ReadAllLines(Path.Combine(directory, "out_test.txt")));
+        }
+
+        [Fact]
         public void ReportsMissingArguments()
         {
             Assert.Equal("Missing arguments: 0" + Environment.NewLine, Run());
