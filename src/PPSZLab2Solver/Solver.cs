@@ -45,20 +45,20 @@ namespace PPSZLab2Solver
 
             for (var i = 2; i < lines.Length; i++)
             {
-                var testData = GetIntArray(lines[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
-                if (testData == null || testData.Length < 2)
+                var taskData = GetIntArray(lines[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+                if (taskData == null || taskData.Length < 2)
                     continue;
 
                 tasks.Add(new Task
                 {
                     Index = i - 1,
-                    Duration = testData[0],
-                    ReadyTime = testData[1]
+                    Duration = taskData[0],
+                    ReadyTime = taskData[1]
                 });
             }
         }
 
-        private Task GetNextTest(List<Task> tasks, decimal time)
+        private Task GetNextTask(List<Task> tasks, decimal time)
         {
             var possibleTasks = tasks.FindAll(task => task.ReadyTime <= time);
 
@@ -87,7 +87,7 @@ namespace PPSZLab2Solver
 
             while (orderedTasks.Count != 0)
             {
-                var task = GetNextTest(orderedTasks, time);
+                var task = GetNextTask(orderedTasks, time);
                 var machine = machines.OrderBy(m => Math.Max(m.Time, task.ReadyTime) + task.Duration * m.Speed).First();
 
                 machine.Tasks.Add(task);
